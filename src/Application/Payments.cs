@@ -3,7 +3,7 @@ using Volo.Abp;
 using Volo.Abp.Domain.Entities;
 using Volo.Abp.MultiTenancy;
 using QuaviNia.XTime.Enum;
-using QuaviNia.XTime.Site.Enum.Pay;
+using static QuaviNia.XTime.Site.Enum.Pay;
 
 namespace QuaviNia.XTime.Site.Application
 {

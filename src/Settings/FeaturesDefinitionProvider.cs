@@ -37,6 +37,8 @@ namespace QuaviNia.XTime.Site.Settings
                 // group.
                 moduleFeatures.AddFeature("XTime.Site", "true", LocalizableString.Create<SiteResource>("XTime.Site"), null, new ToggleStringValueType());
             }
+            // No default: a tenant whose limit is not set may create no site (see SitesManager).
+            moduleFeatures.AddFeature("Site.EnableCreateSiteCount", null, LocalizableString.Create<SiteResource>("Site.EnableCreateSiteCount"));
         }
     }
 }

@@ -13,6 +13,7 @@ using QuaviNia.XTime.Site.Application;
 using QuaviNia.XTime.Site.Application.Config;
 using QuaviNia.XTime.Site.Application.Manager;
 using QuaviNia.XTime.Site.Enum;
+using Status = QuaviNia.XTime.Enum.Status;
 
 using Volo.Abp.Application.Services;
 using Volo.Abp.Data;
@@ -67,17 +68,17 @@ namespace QuaviNia.XTime.Site.Site
             CurrentTenant.Change(null);
             Applications? systemApplication = null;
             ApplicationClients? systemApplicationClient = null;
-            // Any Server-type application counts as the back office. If several exist, whichever
-            // the repository returns first is used, and its Id is attached to every menu entry
-            // below.
-            var _applications = await this._applicationsRepository.GetListAsync(x => x.Type == ApplicationType.Server).ConfigureAwait(false);
+            // Any BackManagement-type application counts as the back office. If several exist,
+            // whichever the repository returns first is used, and its client's Id is attached to
+            // every menu entry below.
+            var _applications = await this._applicationsRepository.GetListAsync(x => x.Type == ApplicationType.BackManagement).ConfigureAwait(false);
             systemApplication = _applications.FirstOrDefault();
-            // Created only when no Server-type application exists. Once any exists, these names
+            // Created only when no BackManagement-type application exists. Once any exists, these names
             // and flags are never reapplied.
             if (systemApplication == null)
             {
                 systemApplication = await this._applicationsManager.CreateAsync(null, "系统管理后台", "SystemManage", "系统管理后台",
-                Status.Enable, ApplicationType.Server,
+                Status.Enable, ApplicationType.BackManagement,
                 10000, true).ConfigureAwait(false);
             }
 
@@ -88,8 +89,8 @@ namespace QuaviNia.XTime.Site.Site
                 systemApplicationClient = (await this._applicationsClientsRepository.GetListAsync(x => x.ApplicationId == systemApplication.Id).ConfigureAwait(false)).FirstOrDefault();
                 if (systemApplicationClient == null)
                 {
-                    systemApplicationClient = await _applicationClientsManager.CreateAsync(systemApplication.Id, "系统管理后台Web", "SystemManageWeb", "系统管理后台Web", new ApplicationClientConfig(),
-                    Status.Enable, 0, true).ConfigureAwait(false);
+                    systemApplicationClient = await _applicationClientsManager.CreateAsync(systemApplication.Id, "系统管理后台Web", "SystemManageWeb", "系统管理后台Web", string.Empty, JsonHelper.SerializeObject(new ApplicationClientConfig()),
+                    Status.Enable, string.Empty, string.Empty, string.Empty, 0, true).ConfigureAwait(false);
                 }
             }
 
@@ -108,9 +109,10 @@ namespace QuaviNia.XTime.Site.Site
                     // 98 system) set their order against each other, and children follow the same
                     // pattern under their parent.
                     siteManageNav = await _navigationsManager.CreateAsync("站点",
-                    siteManageNavCode, "tabler-sitemap", "manage", string.Empty, "Site.Admin.Sites", "default", systemApplication.Id, null, null,
+                    siteManageNavCode, "tabler-sitemap", "manage", string.Empty, "Site.Admin.Sites", "default", systemApplicationClient.Id, null, null,
                     TargetType.DefaultTarget, PageType.Group, true,
                     true, true, string.Empty, string.Empty, "{ \"tips\":{\"title\":\"\",\"content\":\"\"}}", string.Empty, 100).ConfigureAwait(false);
+                    await _navigationRepository.InsertAsync(siteManageNav, true).ConfigureAwait(false);
                 }
 
                 // Child entries pass the parent's Id. When the parent already existed, the
@@ -123,9 +125,10 @@ namespace QuaviNia.XTime.Site.Site
                     if (siteListNav == null)
                     {
                         siteListNav = await _navigationsManager.CreateAsync("站点列表",
-                      siteListNavCode, "", "page", "", "Site.Admin.Sites", "site_pages_manage_index", systemApplication.Id, null, siteManageNav.Id,
+                      siteListNavCode, "", "page", "", "Site.Admin.Sites", "site_pages_manage_index", systemApplicationClient.Id, null, siteManageNav.Id,
                         TargetType.DefaultTarget, PageType.Page, true,
                         true, true, string.Empty, string.Empty, "{ \"tips\":{\"title\":\"\",\"content\":\"\"}}", string.Empty, 100).ConfigureAwait(false);
+                        await _navigationRepository.InsertAsync(siteListNav, true).ConfigureAwait(false);
                     }
                 }
                 #region 租户管理
@@ -137,9 +140,10 @@ namespace QuaviNia.XTime.Site.Site
                     // The SAAS group and its tenant pages share the tenant-management permission
                     // name, so that one permission gates both the group and the page.
                     saasManageNav = await _navigationsManager.CreateAsync("SAAS",
-                        saasManageNavCode, "", "saas", string.Empty, "AbpTenantManagement.Tenants", "", systemApplication.Id, null, null,
+                        saasManageNavCode, "", "saas", string.Empty, "AbpTenantManagement.Tenants", "", systemApplicationClient.Id, null, null,
                         TargetType.DefaultTarget, PageType.Group, true,
                         true, true, string.Empty, string.Empty, "{ \"tips\":{\"title\":\"\",\"content\":\"\"}}", string.Empty, 99).ConfigureAwait(false);
+                    await _navigationRepository.InsertAsync(saasManageNav, true).ConfigureAwait(false);
                 }
 
                 if (saasManageNav != null)
@@ -149,9 +153,10 @@ namespace QuaviNia.XTime.Site.Site
                     if (tenantManageNav == null)
                     {
                         tenantManageNav = await _navigationsManager.CreateAsync("租户管理",
-                      tenantManageNavCode, "tabler-server-cog", "tenant", "", "AbpTenantManagement.Tenants", "default", systemApplication.Id, null, saasManageNav.Id,
+                      tenantManageNavCode, "tabler-server-cog", "tenant", "", "AbpTenantManagement.Tenants", "default", systemApplicationClient.Id, null, saasManageNav.Id,
                         TargetType.DefaultTarget, PageType.Group, true,
                         true, true, string.Empty, string.Empty, "{ \"tips\":{\"title\":\"\",\"content\":\"\"}}", string.Empty, 100).ConfigureAwait(false);
+                        await _navigationRepository.InsertAsync(tenantManageNav, true).ConfigureAwait(false);
                     }
 
                     // Hangs under the tenant group found or created just above, so that group must
@@ -161,9 +166,10 @@ namespace QuaviNia.XTime.Site.Site
                     if (tenantListNav == null)
                     {
                         tenantListNav = await _navigationsManager.CreateAsync("租户列表",
-                        tenantListNavCode, "", "page", "", "AbpTenantManagement.Tenants", "default", systemApplication.Id, null, tenantManageNav.Id,
+                        tenantListNavCode, "", "page", "", "AbpTenantManagement.Tenants", "default", systemApplicationClient.Id, null, tenantManageNav.Id,
                         TargetType.DefaultTarget, PageType.Page, true,
                         true, true, string.Empty, string.Empty, "{ \"tips\":{\"title\":\"\",\"content\":\"\"}}", string.Empty, 100).ConfigureAwait(false);
+                        await _navigationRepository.InsertAsync(tenantListNav, true).ConfigureAwait(false);
                     }
                 }
                 #endregion
@@ -176,10 +182,11 @@ namespace QuaviNia.XTime.Site.Site
                 if (systermNav == null)
                 {
                     systermNav = await _navigationsManager.CreateAsync("系统",
-                    systermNavCode, "", "system", string.Empty, "", "", systemApplication.Id, null, null,
+                    systermNavCode, "", "system", string.Empty, "", "", systemApplicationClient.Id, null, null,
                     TargetType.DefaultTarget, PageType.Group, true,
                     true, true, string.Empty, string.Empty, "{ \"tips\":{\"title\":\"\",\"content\":\"\"}}", string.Empty, 98
                     ).ConfigureAwait(false);
+                    await _navigationRepository.InsertAsync(systermNav, true).ConfigureAwait(false);
                 }
 
                 if (systermNav != null)
@@ -189,9 +196,10 @@ namespace QuaviNia.XTime.Site.Site
                     if (organizeManageNav == null)
                     {
                         organizeManageNav = await _navigationsManager.CreateAsync("组织管理",
-                        organizeManageNavCode, "tabler-cpu", "organize", "", "Company.Admin.OrganizationUnits", "default", systemApplication.Id, null, systermNav.Id,
+                        organizeManageNavCode, "tabler-cpu", "organize", "", "Company.Admin.OrganizationUnits", "default", systemApplicationClient.Id, null, systermNav.Id,
                         TargetType.DefaultTarget, PageType.Group, true,
                         true, true, string.Empty, string.Empty, "{ \"tips\":{\"title\":\"\",\"content\":\"\"}}", string.Empty, 100).ConfigureAwait(false);
+                        await _navigationRepository.InsertAsync(organizeManageNav, true).ConfigureAwait(false);
                     }
 
                     if (organizeManageNav != null)
@@ -202,9 +210,10 @@ namespace QuaviNia.XTime.Site.Site
                         {
                             // The parameter string is stored verbatim with the entry.
                             organizeListNav = await _navigationsManager.CreateAsync("组织",
-                            organizeListNavCode, "", "page", "?a=1&b=2&c=3", "Company.Admin.OrganizationUnits", "system_pages_organization_index", systemApplication.Id, null, organizeManageNav.Id,
+                            organizeListNavCode, "", "page", "?a=1&b=2&c=3", "Company.Admin.OrganizationUnits", "system_pages_organization_index", systemApplicationClient.Id, null, organizeManageNav.Id,
                             TargetType.DefaultTarget, PageType.Page, true,
                             true, true, string.Empty, string.Empty, "{ \"tips\":{\"title\":\"\",\"content\":\"\"}}", string.Empty, 100).ConfigureAwait(false);
+                            await _navigationRepository.InsertAsync(organizeListNav, true).ConfigureAwait(false);
 
                         }
                     }
@@ -214,9 +223,10 @@ namespace QuaviNia.XTime.Site.Site
                     if (userManageNav == null)
                     {
                         userManageNav = await _navigationsManager.CreateAsync("用户管理",
-                        userManageNavCode, "tabler-user-cog", "user", "", "AbpIdentity.Users", "default", systemApplication.Id, null, systermNav.Id,
+                        userManageNavCode, "tabler-user-cog", "user", "", "AbpIdentity.Users", "default", systemApplicationClient.Id, null, systermNav.Id,
                         TargetType.DefaultTarget, PageType.Group, true,
                         true, true, string.Empty, string.Empty, "{ \"tips\":{\"title\":\"\",\"content\":\"\"}}", string.Empty, 99).ConfigureAwait(false);
+                        await _navigationRepository.InsertAsync(userManageNav, true).ConfigureAwait(false);
                     }
 
                     if (userManageNav != null)
@@ -228,9 +238,10 @@ namespace QuaviNia.XTime.Site.Site
                         if (roleListNav == null)
                         {
                             roleListNav = await _navigationsManager.CreateAsync("角色",
-                            roleListNavCode, "", "role", "", "AbpIdentity.Roles", "system_pages_role_index", systemApplication.Id, null, userManageNav.Id,
+                            roleListNavCode, "", "role", "", "AbpIdentity.Roles", "system_pages_role_index", systemApplicationClient.Id, null, userManageNav.Id,
                             TargetType.DefaultTarget, PageType.Page, true,
                             true, true, string.Empty, string.Empty, "{ \"tips\":{\"title\":\"\",\"content\":\"\"}}", string.Empty, 100).ConfigureAwait(false);
+                            await _navigationRepository.InsertAsync(roleListNav, true).ConfigureAwait(false);
                         }
 
                         var userListNavCode = "system-user-page";
@@ -238,9 +249,10 @@ namespace QuaviNia.XTime.Site.Site
                         if (userListNav == null)
                         {
                             userListNav = await _navigationsManager.CreateAsync("用户",
-                            userListNavCode, "", "page", "", "AbpIdentity.Users", "system_pages_user_index", systemApplication.Id, null, userManageNav.Id,
+                            userListNavCode, "", "page", "", "AbpIdentity.Users", "system_pages_user_index", systemApplicationClient.Id, null, userManageNav.Id,
                             TargetType.DefaultTarget, PageType.Page, true,
                             true, true, string.Empty, string.Empty, "{ \"tips\":{\"title\":\"\",\"content\":\"\"}}", string.Empty, 99).ConfigureAwait(false);
+                            await _navigationRepository.InsertAsync(userListNav, true).ConfigureAwait(false);
                         }
                     }
 
@@ -250,9 +262,10 @@ namespace QuaviNia.XTime.Site.Site
                     if (applicationManageNav == null)
                     {
                         applicationManageNav = await _navigationsManager.CreateAsync("系统应用",
-                        applicationManageNavCode, "tabler-brand-appstore", "applications", "", "Site.Admin.Applications", "default", systemApplication.Id, null, systermNav.Id,
+                        applicationManageNavCode, "tabler-brand-appstore", "applications", "", "Site.Admin.Applications", "default", systemApplicationClient.Id, null, systermNav.Id,
                         TargetType.DefaultTarget, PageType.Group, true,
                         true, true, string.Empty, string.Empty, "{ \"tips\":{\"title\":\"\",\"content\":\"\"}}", string.Empty, 98).ConfigureAwait(false);
+                        await _navigationRepository.InsertAsync(applicationManageNav, true).ConfigureAwait(false);
                     }
 
                     if (applicationManageNav != null)
@@ -262,9 +275,10 @@ namespace QuaviNia.XTime.Site.Site
                         if (applicationListNav == null)
                         {
                             applicationListNav = await _navigationsManager.CreateAsync("应用列表",
-                            applicationListNavCode, "", "page", "", "Site.Admin.Applications", "system_pages_applications_index", systemApplication.Id, null, applicationManageNav.Id,
+                            applicationListNavCode, "", "page", "", "Site.Admin.Applications", "system_pages_applications_index", systemApplicationClient.Id, null, applicationManageNav.Id,
                             TargetType.DefaultTarget, PageType.Page, true,
                             true, true, string.Empty, string.Empty, "{ \"tips\":{\"title\":\"\",\"content\":\"\"}}", string.Empty, 100).ConfigureAwait(false);
+                            await _navigationRepository.InsertAsync(applicationListNav, true).ConfigureAwait(false);
                         }
 
 
@@ -277,9 +291,10 @@ namespace QuaviNia.XTime.Site.Site
                             if (applicationClientListNav == null)
                             {
                                 applicationClientListNav = await _navigationsManager.CreateAsync("应用客户端",
-                                    applicationClientListNavCode, "", "clients", "", "Site.Admin.ApplicationClients", "system_pages_clients_index", systemApplication.Id, null, applicationManageNav.Id,
+                                    applicationClientListNavCode, "", "clients", "", "Site.Admin.ApplicationClients", "system_pages_clients_index", systemApplicationClient.Id, null, applicationManageNav.Id,
                                     TargetType.DefaultTarget, PageType.Page, true,
                                     true, true, string.Empty, string.Empty, "{ \"tips\":{\"title\":\"\",\"content\":\"\"}}", string.Empty, 99).ConfigureAwait(false);
+                                await _navigationRepository.InsertAsync(applicationClientListNav, true).ConfigureAwait(false);
                             }
 
                             var advertSpaceListNavCode = "system-applications-adverts-spaces";
@@ -287,9 +302,10 @@ namespace QuaviNia.XTime.Site.Site
                             if (advertSpaceListNav == null)
                             {
                                 advertSpaceListNav = await _navigationsManager.CreateAsync("客户端广告",
-                                    advertSpaceListNavCode, "", "adverts-spaces", "", "Site.Admin.AdvertSpaces", "site_pages_adverts-space_index", systemApplication.Id, null, applicationManageNav.Id,
+                                    advertSpaceListNavCode, "", "adverts-spaces", "", "Site.Admin.AdvertSpaces", "site_pages_adverts-space_index", systemApplicationClient.Id, null, applicationManageNav.Id,
                                     TargetType.DefaultTarget, PageType.Page, true,
                                     true, true, string.Empty, string.Empty, "{ \"tips\":{\"title\":\"\",\"content\":\"\"}}", string.Empty, 98).ConfigureAwait(false);
+                                await _navigationRepository.InsertAsync(advertSpaceListNav, true).ConfigureAwait(false);
                             }
                         }
                     }
@@ -301,9 +317,10 @@ namespace QuaviNia.XTime.Site.Site
                         // The group carries the setting-management permission and has an empty
                         // route segment, unlike its sibling groups.
                         systemManageNav = await _navigationsManager.CreateAsync("系统管理",
-                        systemManageNavCode, "tabler-brand-databrick", "", "", "SettingManagement", "default", systemApplication.Id, null, systermNav.Id,
+                        systemManageNavCode, "tabler-brand-databrick", "", "", "SettingManagement", "default", systemApplicationClient.Id, null, systermNav.Id,
                         TargetType.DefaultTarget, PageType.Group, true,
                         true, true, string.Empty, string.Empty, "{ \"tips\":{\"title\":\"\",\"content\":\"\"}}", string.Empty, 97).ConfigureAwait(false);
+                        await _navigationRepository.InsertAsync(systemManageNav, true).ConfigureAwait(false);
                     }
 
                     if (systemManageNav != null)
@@ -316,9 +333,10 @@ namespace QuaviNia.XTime.Site.Site
                             // entry passes Type=system, while the module menu below passes
                             // Type=sites.
                             menuManageNav = await _navigationsManager.CreateAsync("系统菜单",
-                            menuManageNavCode, "", "navigations", "?Type=system", "Site.Admin.Navigations", "site_pages_navigations_index", systemApplication.Id, null, systemManageNav.Id,
+                            menuManageNavCode, "", "navigations", "?Type=system", "Site.Admin.Navigations", "site_pages_navigations_index", systemApplicationClient.Id, null, systemManageNav.Id,
                             TargetType.DefaultTarget, PageType.Page, true,
                             true, true, string.Empty, string.Empty, "{ \"tips\":{\"title\":\"\",\"content\":\"\"}}", string.Empty, 100).ConfigureAwait(false);
+                            await _navigationRepository.InsertAsync(menuManageNav, true).ConfigureAwait(false);
                         }
 
                         var settingManageNavCode = "system-settings";
@@ -326,9 +344,10 @@ namespace QuaviNia.XTime.Site.Site
                         if (settingManageNav == null)
                         {
                             settingManageNav = await _navigationsManager.CreateAsync("系统配置",
-                            settingManageNavCode, "tabler-adjustments", "settings", "", "SettingManagement", "system_pages_settings_index", systemApplication.Id, null, systemManageNav.Id,
+                            settingManageNavCode, "tabler-adjustments", "settings", "", "SettingManagement", "system_pages_settings_index", systemApplicationClient.Id, null, systemManageNav.Id,
                             TargetType.DefaultTarget, PageType.Page, true,
                             true, true, string.Empty, string.Empty, "{ \"tips\":{\"title\":\"\",\"content\":\"\"}}", string.Empty, 99).ConfigureAwait(false);
+                            await _navigationRepository.InsertAsync(settingManageNav, true).ConfigureAwait(false);
                         }
 
                         // The code starts with "saas" but the entry is placed under system
@@ -339,8 +358,9 @@ namespace QuaviNia.XTime.Site.Site
                         if (systemOSSNav == null)
                         {
                             systemOSSNav = await _navigationsManager.CreateAsync("系统存储",
-                            systemOSSNavCode, "tabler-cloud-data-connection", "bucket/page", "", "Site.Admin.FileServers", "site_pages_bucket_index", systemApplication.Id, null, systemManageNav.Id,
+                            systemOSSNavCode, "tabler-cloud-data-connection", "bucket/page", "", "Site.Admin.FileServers", "site_pages_bucket_index", systemApplicationClient.Id, null, systemManageNav.Id,
                             TargetType.DefaultTarget, PageType.Page, true, true, true, string.Empty, string.Empty, "{ \"tips\":{\"title\":\"\",\"content\":\"\"}}", string.Empty, 98).ConfigureAwait(false);
+                            await _navigationRepository.InsertAsync(systemOSSNav, true).ConfigureAwait(false);
                         }
 
                         var logManageNavCode = "system-logs";
@@ -348,9 +368,10 @@ namespace QuaviNia.XTime.Site.Site
                         if (logManageNav == null)
                         {
                             logManageNav = await _navigationsManager.CreateAsync("审计日志",
-                            logManageNavCode, "tabler-news", "logs", "", "AuditLog.Admin.AuditLog", "system_pages_logs_index", systemApplication.Id, null, systemManageNav.Id,
+                            logManageNavCode, "tabler-news", "logs", "", "AuditLog.Admin.AuditLog", "system_pages_logs_index", systemApplicationClient.Id, null, systemManageNav.Id,
                             TargetType.DefaultTarget, PageType.Page, true,
                             true, true, string.Empty, string.Empty, "{ \"tips\":{\"title\":\"\",\"content\":\"\"}}", string.Empty, 97).ConfigureAwait(false);
+                            await _navigationRepository.InsertAsync(logManageNav, true).ConfigureAwait(false);
                         }
                     }
 

@@ -4,7 +4,6 @@ using System.ComponentModel.DataAnnotations;
 using Microsoft.EntityFrameworkCore;
 
 using Volo.Abp;
-using Volo.Abp.Domain.Entities.Events.Distributed;
 using Volo.Abp.Domain.Entities.Auditing;
 using Volo.Abp.MultiTenancy;
 using QuaviNia.XTime.Site.Common;

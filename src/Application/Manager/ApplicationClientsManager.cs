@@ -10,8 +10,8 @@ namespace QuaviNia.XTime.Site.Application.Manager
 {
     /// <summary>
     /// Builds and updates ApplicationClients while keeping Code unique and the application
-    /// reference valid. Entities are returned without being saved; the autoSave argument on
-    /// CreateAsync is never read.
+    /// reference valid. CreateAsync stores the new client only when autoSave is true; otherwise
+    /// entities are returned without being saved.
     /// </summary>
     public class ApplicationClientsManager : DomainService
     {
@@ -70,6 +70,11 @@ namespace QuaviNia.XTime.Site.Application.Manager
             applicationClients.SetStatus(status);
             applicationClients.SetSort(sort);
             applicationClients.SetConfig(config);
+
+            if (autoSave)
+            {
+                applicationClients = await _applicationClientsRepository.InsertAsync(applicationClients, true).ConfigureAwait(false);
+            }
 
             return applicationClients;
         }

@@ -7,12 +7,13 @@ using QuaviNia.XTime.Enum;
 using QuaviNia.XTime.Site.Enum;
 using QuaviNia.XTime.Site.Exceptions;
 using QuaviNia.XTime.Site.Site;
+using Status = QuaviNia.XTime.Enum.Status;
 
 namespace QuaviNia.XTime.Site.Application.Manager
 {
     /// <summary>
     /// Builds and updates Applications while enforcing site rules and keeping Code unique. As with
-    /// clients, results are returned unsaved and autoSave is never read.
+    /// clients, a new application is stored only when autoSave is true.
     /// </summary>
     public class ApplicationsManager : DomainService
     {
@@ -61,6 +62,11 @@ namespace QuaviNia.XTime.Site.Application.Manager
             application.SetSynopsis(synopsis);
             application.SetStatus(status);
             application.SetSort(sort);
+
+            if (autoSave)
+            {
+                application = await _applicationsRepository.InsertAsync(application, true).ConfigureAwait(false);
+            }
 
             return application;
         }

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using Volo.Abp.Domain.Repositories;
 using Volo.Abp.Domain.Services;
 using QuaviNia.XTime.Module;
-using QuaviNia.XTime.Site.Enum.MysteryCode;
+using static QuaviNia.XTime.Site.Enum.MysteryCode;
 using QuaviNia.XTime.Site.Exceptions;
 
 namespace QuaviNia.XTime.Site.Common.Manager

@@ -267,7 +267,7 @@ public class CategoriesManager : DomainService
     private List<Categories> GetCategoriesParentRelationship(List<Categories> categories, Categories category, List<Categories> relationship)
     {
         // Stops at a top-level category; either null or Guid.Empty counts as no parent.
-        if (category.ParentId is null or Guid.Empty)
+        if (category.ParentId == null || category.ParentId == Guid.Empty)
         {
             return relationship;
         }

@@ -5,10 +5,9 @@ using System.Threading.Tasks;
 using Volo.Abp;
 using Volo.Abp.Data;
 using Volo.Abp.Domain.Services;
-using Volo.Abp.Uow;
 using Volo.Abp.Domain.Repositories;
 using QuaviNia.XTime.Site.Exceptions;
-using QuaviNia.XTime.Enum;
+using QuaviNia.XTime.Site.Enum;
 using Volo.Abp.Features;
 using Volo.Abp.FeatureManagement;
 

@@ -71,7 +71,7 @@ namespace QuaviNia.XTime.Site.User.Manager
                 {
                     // A new GUID string is passed as the second TagsManager argument, so every
                     // newly created tag gets a distinct value there.
-                    var item = await this._tagsManager.CreateAsync(tag.TagName, GuidGenerator.Create().ToString(), Enum.TagType.User).ConfigureAwait(false);
+                    var item = await this._tagsManager.CreateAsync(tag.TagName, GuidGenerator.Create().ToString(), Enum.TagType.User, 0).ConfigureAwait(false);
 
                     item = await this._tagsRepository.InsertAsync(item, true).ConfigureAwait(false);
 

@@ -1,0 +1,10 @@
+using Volo.Abp.Domain.Repositories;
+
+namespace QuaviNia.XTime.Site.Site;
+
+/// <summary>
+/// 品牌仓储
+/// </summary>
+public interface IBrandsRepository : IRepository<Brands, Guid>
+{
+}
