@@ -7,6 +7,8 @@ using Volo.Abp.MultiTenancy;
 using QuaviNia.XTime.Module.Enum.Module.Modules;
 using QuaviNia.XTime.Module.Module;
 using QuaviNia.XTime.Module.Module.Manager;
+using QuaviNia.XTime.Site.Application;
+using QuaviNia.XTime.Site.Application.Manager;
 using QuaviNia.XTime.Site.EntityFrameworkCore;
 using QuaviNia.XTime.Site.Site;
 using QuaviNia.XTime.Site.Site.Manager;
@@ -114,6 +116,18 @@ public abstract class SiteTestBase(SiteFixture fixture) : IClassFixture<SiteFixt
         await EnsureSiteModuleAsync();
         var channel = await Get<ChannelsManager>().CreateAsync(siteId, code, "栏目", "副标题", "简介", "ico", "thumb", "XTime.Site", "", 1);
         return await Get<IChannelsRepository>().InsertAsync(channel);
+    }
+
+    /// <summary>
+    /// A stored website application of a new site of the current tenant, with one stored client.
+    /// </summary>
+    protected async Task<ApplicationClients> CreateClientAsync(string code = "client-main")
+    {
+        var site = await CreateSiteAsync("site-" + code);
+        var application = await Get<ApplicationsManager>().CreateAsync(site.Id, "应用", "app-" + code, "简介",
+            XTime.Enum.Status.Enable, Enum.ApplicationType.Website, 0, true);
+        return await Get<ApplicationClientsManager>().CreateAsync(application.Id, "客户端", code, "简介", "logo", "",
+            XTime.Enum.Status.Enable, "seo", "seo", "seo", 0, true);
     }
 
     public void Dispose()
