@@ -38,10 +38,7 @@ namespace Volo.Abp.Domain.Entities
     }
 
     public class EntityNotFoundException(Type entityType, object? id = null)
-        : AbpException($"There is no such an entity. Entity type: {entityType.FullName}, id: {id}")
-    {
-        public Type EntityType { get; } = entityType;
-    }
+        : AbpException($"There is no such an entity. Entity type: {entityType.FullName}, id: {id}");
 }
 
 namespace Volo.Abp.Domain.Entities.Auditing

@@ -21,10 +21,8 @@ public interface IFeatureDefinitionContext
     FeatureGroupDefinition? GetGroupOrNull(string name);
 }
 
-public class FeatureGroupDefinition(string name)
+public class FeatureGroupDefinition
 {
-    public string Name { get; } = name;
-
     public List<FeatureDefinition> Features { get; } = [];
 
     public FeatureDefinition AddFeature(string name, string? defaultValue = null, LocalizableString? displayName = null,
@@ -65,7 +63,7 @@ public class FeatureDefinitionManager : IFeatureDefinitionContext, ISingletonDep
             throw new AbpException($"There is already an existing feature group with name: {name}");
         }
 
-        return _groups[name] = new FeatureGroupDefinition(name);
+        return _groups[name] = new FeatureGroupDefinition();
     }
 
     public FeatureGroupDefinition? GetGroupOrNull(string name)

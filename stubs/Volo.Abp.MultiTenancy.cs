@@ -13,7 +13,7 @@ public interface ICurrentTenant
 {
     Guid? Id { get; }
 
-    IDisposable Change(Guid? id, string? name = null);
+    IDisposable Change(Guid? id);
 }
 
 public class CurrentTenant : ICurrentTenant, ITransientDependency
@@ -22,7 +22,7 @@ public class CurrentTenant : ICurrentTenant, ITransientDependency
 
     public virtual Guid? Id => CurrentId.Value;
 
-    public IDisposable Change(Guid? id, string? name = null)
+    public IDisposable Change(Guid? id)
     {
         var previous = CurrentId.Value;
         CurrentId.Value = id;
