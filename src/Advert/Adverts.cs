@@ -307,7 +307,7 @@ public class Adverts : FullAuditedAggregateRoot<Guid>, IMultiTenant
         // when the pair is valid.
         if (startDate > endDate)
         {
-            throw new ParameterValueErrorException("startDate,startDate");
+            throw new ParameterValueErrorException("startDate,endDate");
         }
         StartDate = startDate;
         EndDate = endDate;

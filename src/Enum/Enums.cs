@@ -14,7 +14,11 @@ namespace QuaviNia.XTime.Site.Enum
     /// </summary>
     public enum AdvertStatus
     {
-        Normal = 0
+        Normal = 0,
+        /// <summary>
+        /// 禁用
+        /// </summary>
+        Disable = 1
     }
 
     /// <summary>
@@ -65,7 +69,11 @@ namespace QuaviNia.XTime.Site.Enum
         public enum RefundStatus
         {
             afterrefund = 0,
-            fail = 1
+            fail = 1,
+            /// <summary>
+            /// 退款中
+            /// </summary>
+            refunding = 2
         }
 
         /// <summary>
@@ -122,7 +130,11 @@ namespace QuaviNia.XTime.Site.Enum.User
     /// </summary>
     public enum UserRelationshipStatus
     {
-        Blocked = 0
+        Blocked = 0,
+        /// <summary>
+        /// 正常
+        /// </summary>
+        Normal = 1
     }
 }
 

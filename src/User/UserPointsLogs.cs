@@ -160,12 +160,12 @@ public class UserPointsLogs : FullAuditedAggregateRoot<Guid>, IMultiTenant, ISof
     /// <returns></returns>
     public UserPointsLogs UsePoints(int usedPoints)
     {
-        if (this.AddPoints < usedPoints)
+        if (this.RemainderPoints < usedPoints)
         {
             throw new ParameterValueErrorException(nameof(usedPoints));
         }
 
-        RemainderPoints = this.AddPoints - usedPoints;
+        RemainderPoints = this.RemainderPoints - usedPoints;
         return this;
     }
 }

@@ -41,10 +41,10 @@ public class AdvertSpacesTests(SiteFixture fixture) : SiteTestBase(fixture)
         var client = await CreateClientAsync();
         var space = await Get<AdvertSpacesManager>().CreateAsync(client.Id, "顶部", "Top", 1, 1, AdvertSpaceType.Text, AdvertStatus.Normal, 0);
 
-        await Get<AdvertSpacesManager>().UpdateAsync(space.Id, "底部", AdvertStatus.Normal, 50, 300, 7);
+        await Get<AdvertSpacesManager>().UpdateAsync(space.Id, "底部", AdvertStatus.Disable, 50, 300, 7);
 
         var stored = await Fresh<IAdvertSpacesRepository>().GetAsync(space.Id);
-        Assert.Equal(("底部", 50, 300, 7, "Top"), (stored.Title, stored.Height, stored.Width, stored.Sort, stored.Code));
+        Assert.Equal(("底部", AdvertStatus.Disable, 50, 300, 7, "Top"), (stored.Title, stored.Status, stored.Height, stored.Width, stored.Sort, stored.Code));
         await Assert.ThrowsAsync<ParameterValueErrorException>(() => Get<AdvertSpacesManager>().UpdateAsync(Guid.Empty, "底部", AdvertStatus.Normal, 1, 1, 0));
     }
 }
@@ -81,8 +81,9 @@ public class AdvertsTests(SiteFixture fixture) : SiteTestBase(fixture)
         var space = await CreateSpaceAsync();
         var manager = Get<AdvertsManager>();
 
-        await Assert.ThrowsAsync<ParameterValueErrorException>(() => manager.CreateAsync(space.Id, "广告", "", TargetType.DefaultTarget, "", "", "", "",
+        var error = await Assert.ThrowsAsync<ParameterValueErrorException>(() => manager.CreateAsync(space.Id, "广告", "", TargetType.DefaultTarget, "", "", "", "",
             Start, Start.AddDays(-1), "", AdvertStatus.Normal, 0, true));
+        Assert.Equal("startDate,endDate", error.Data["name"]);
         await Assert.ThrowsAsync<DataNotExistsErrorException>(() => manager.CreateAsync(Guid.NewGuid(), "广告", "", TargetType.DefaultTarget, "", "", "", "",
             Start, Start, "", AdvertStatus.Normal, 0, true));
         await Assert.ThrowsAsync<ArgumentException>(() => manager.CreateAsync(space.Id, " ", "", TargetType.DefaultTarget, "", "", "", "",

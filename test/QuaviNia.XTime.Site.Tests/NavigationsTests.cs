@@ -21,10 +21,13 @@ public class NavigationsTests(SiteFixture fixture) : SiteTestBase(fixture)
 
         var root = await CreateAsync(client.Id, "root");
         var child = await CreateAsync(client.Id, "child", root.Id);
+        var orphan = await CreateAsync(client.Id, "orphan", Guid.NewGuid());
 
         var stored = await Fresh<INavigationsRepository>().GetAsync(child.Id);
         Assert.Equal((client.ApplicationId, client.SiteId, root.Id, 2), (stored.ApplicationId, stored.SiteId, stored.ParentId, stored.Layer));
         Assert.Equal((null, 1), (root.ParentId, root.Layer));
+        var storedOrphan = await Fresh<INavigationsRepository>().GetAsync(orphan.Id);
+        Assert.Equal((null, 1), (storedOrphan.ParentId, storedOrphan.Layer));
     }
 
     [Fact]
@@ -57,6 +60,10 @@ public class NavigationsTests(SiteFixture fixture) : SiteTestBase(fixture)
         Assert.Equal((parent.Id, 2, "mu"), (navigation.ParentId, navigation.Layer, navigation.MetaUrl));
         await Assert.ThrowsAsync<DataAlreadyExistsErrorException>(() => Get<NavigationsManager>().UpdateAsync(navigation, "菜单", "parent", "", "", "", "", "", null,
             TargetType.Favorite, PageType.Group, false, true, true, "", "", "", "", 6));
+        await Get<INavigationsRepository>().UpdateAsync(await Get<NavigationsManager>().UpdateAsync(navigation, "菜单", "menu-2", "", "", "", "", "", Guid.NewGuid(),
+            TargetType.Favorite, PageType.Group, false, true, true, "", "", "", "", 6));
+        var stored = await Fresh<INavigationsRepository>().GetAsync(navigation.Id);
+        Assert.Equal((null, 1), (stored.ParentId, stored.Layer));
     }
 
     [Fact]

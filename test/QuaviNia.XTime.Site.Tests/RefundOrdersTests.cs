@@ -43,16 +43,18 @@ public class RefundOrdersTests(SiteFixture fixture) : SiteTestBase(fixture)
     }
 
     [Fact]
-    public async Task UpdateAsync_to_afterrefund_or_fail_stamps_the_completion_date()
+    public async Task A_refunding_order_has_no_completion_date_until_UpdateAsync_ends_it()
     {
-        var order = NewOrder();
-        order.SetComplateDate(null);
+        AsNewTenant();
+        var channel = await CreateChannelAsync((await CreateSiteAsync()).Id);
+        var order = await Get<RefundOrdersManager>().CreateAsync(channel.Id, Guid.NewGuid(), Guid.NewGuid(), "tx-1", "", "R-1", 100, 30, "", RefundStatus.refunding);
+        Assert.Null(order.ComplateDate);
         var before = DateTime.Now;
 
-        await Get<RefundOrdersManager>().UpdateAsync(order, "已退", RefundStatus.fail);
+        await Get<RefundOrdersManager>().UpdateAsync(order, "已退", RefundStatus.afterrefund);
 
         Assert.Equal("已退", order.Remark);
-        Assert.Equal(RefundStatus.fail, order.Status);
+        Assert.Equal(RefundStatus.afterrefund, order.Status);
         Assert.True(order.ComplateDate >= before);
         await Assert.ThrowsAsync<DataNotExistsErrorException>(() => Get<RefundOrdersManager>().UpdateAsync(null!, "", RefundStatus.fail));
     }

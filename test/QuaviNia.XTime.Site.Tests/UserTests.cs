@@ -103,17 +103,20 @@ public class UserRelationshipsTests(SiteFixture fixture) : SiteTestBase(fixture)
     public async Task CreateAsync_links_the_user_to_the_code_s_owner_and_the_owner_s_inviter()
     {
         AsNewTenant();
-        var (a, b, user) = (Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid());
+        var (a, b, c) = (Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid());
         await CreateCodeAsync("code-a", a);
         await CreateCodeAsync("code-b", b, "[{\"Key\":\"channel\",\"Value\":\"app\"}]");
         var manager = Get<UserRelationshipsManager>();
-        await manager.CreateAsync(b, "code-a", UserRelationshipStatus.Blocked);
+        await manager.CreateAsync(b, "code-a", UserRelationshipStatus.Normal);
+        Assert.Equal([(b, a, 1)], (await Fresh<IUserRelationshipsRepository>().GetListAsync()).Select(x => (x.UserId, x.InviterId, x.Layer)));
 
-        var direct = await manager.CreateAsync(user, "code-b", UserRelationshipStatus.Blocked);
+        var direct = await manager.CreateAsync(c, "code-b", UserRelationshipStatus.Normal);
 
-        var rows = await Fresh<IUserRelationshipsRepository>().GetListAsync(x => x.UserId == user);
-        Assert.Equal([(b, 1), (a, 2)], rows.OrderBy(x => x.Layer).Select(x => (x.InviterId, x.Layer)));
-        Assert.Equal((user, b, 1), (direct.UserId, direct.InviterId, direct.Layer));
+        var rows = await Fresh<IUserRelationshipsRepository>().GetListAsync();
+        Assert.Equal([(b, a, 1), (c, b, 1), (c, a, 2)],
+            rows.OrderBy(x => x.UserId == c).ThenBy(x => x.Layer).Select(x => (x.UserId, x.InviterId, x.Layer)));
+        Assert.All(rows, x => Assert.Equal(UserRelationshipStatus.Normal, x.Status));
+        Assert.Equal((c, b, 1), (direct.UserId, direct.InviterId, direct.Layer));
     }
 
     [Fact]
@@ -135,7 +138,7 @@ public class UserRelationshipsTests(SiteFixture fixture) : SiteTestBase(fixture)
         AsNewTenant();
         await CreateCodeAsync("code-c", Guid.NewGuid());
         var manager = Get<UserRelationshipsManager>();
-        var relationship = await manager.CreateAsync(Guid.NewGuid(), "code-c", UserRelationshipStatus.Blocked);
+        var relationship = await manager.CreateAsync(Guid.NewGuid(), "code-c", UserRelationshipStatus.Normal);
 
         await manager.UpdateStatusAsync(relationship.Id, UserRelationshipStatus.Blocked);
 
@@ -171,13 +174,15 @@ public class UserTagsTests(SiteFixture fixture) : SiteTestBase(fixture)
 public class LedgerEntriesTests
 {
     [Fact]
-    public void Points_added_stay_to_be_used_and_no_more_than_was_added_can_be_used()
+    public void Points_added_stay_to_be_used_and_no_more_than_remains_can_be_used()
     {
         var log = new UserPointsLogs(Guid.NewGuid(), 0, 0, 0, "", Guid.Empty, PointsType.Normal, 0);
 
-        Assert.Equal(50, log.SetAddPoints(50).RemainderPoints);
-        Assert.Equal(30, log.UsePoints(20).RemainderPoints);
-        Assert.Throws<ParameterValueErrorException>(() => log.UsePoints(51));
+        Assert.Equal(120, log.SetAddPoints(120).RemainderPoints);
+        Assert.Equal(75, log.UsePoints(45).RemainderPoints);
+        Assert.Equal(35, log.UsePoints(40).RemainderPoints);
+        Assert.Equal("usedPoints", Assert.Throws<ParameterValueErrorException>(() => log.UsePoints(50)).Data["name"]);
+        Assert.Equal(35, log.RemainderPoints);
         Assert.Equal(0, log.SetAddPoints(-20).RemainderPoints);
         Assert.Throws<DataNotExistsErrorException>(() => log.SetUserId(Guid.Empty));
         Assert.Throws<ParameterTypeErrorException>(() => log.SetType((PointsType)9));

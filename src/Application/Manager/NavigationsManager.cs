@@ -279,11 +279,11 @@ public class NavigationsManager : DomainService
             return;
         }
         Navigations parent = await _navigationsRepository.FirstOrDefaultAsync(x => x.Id == parentId).ConfigureAwait(false);
-        // An unknown parent id does not throw: ParentId is cleared but Layer keeps its previous
-        // value.
+        // An unknown parent id does not throw: the entry becomes a root at Layer 1.
         if (parent == null)
         {
             navigations.ParentId = null;
+            navigations.Layer = 1;
         }
         else if (parent.ApplicationId != navigations.ApplicationId)
         {

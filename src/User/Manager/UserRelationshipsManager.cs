@@ -67,15 +67,17 @@ namespace QuaviNia.XTime.Site.User.Manager
             userRelationships = await this._userRelationshipsRepository.InsertAsync(userRelationships, true).ConfigureAwait(false);
 
             // If the inviter has no layer-1 row of their own, SetNextLayerInviterId returns
-            // without touching this record. It is then still inserted with empty UserId and
-            // InviterId and layer left as constructed, but with the status passed in.
+            // without touching this record, and it is not inserted.
             var nextLayerRelationships = new UserRelationships(System.Guid.Empty, System.Guid.Empty, System.Guid.Empty, Enum.User.UserRelationshipStatus.Blocked);
             await SetNextLayerInviterId(nextLayerRelationships, userId, userRelationships.InviterId).ConfigureAwait(false);
 
-            nextLayerRelationships.SetStatus(status);
-            nextLayerRelationships = await this._userRelationshipsRepository.InsertAsync(nextLayerRelationships, true).ConfigureAwait(false);
+            if (nextLayerRelationships.UserId != Guid.Empty)
+            {
+                nextLayerRelationships.SetStatus(status);
+                nextLayerRelationships = await this._userRelationshipsRepository.InsertAsync(nextLayerRelationships, true).ConfigureAwait(false);
+            }
 
-            // Only the direct relationship is returned. The second-layer row is saved but not
+            // Only the direct relationship is returned. A second-layer row is saved but not
             // handed back.
             return userRelationships;
         }
