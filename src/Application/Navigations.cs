@@ -252,7 +252,7 @@ namespace QuaviNia.XTime.Site.Application
         /// </summary>
         /// <param name="permission"></param>
         /// <returns></returns>
-        public Navigations SetPermission([MaxLength(500)] string permission)
+        public Navigations SetPermission([MaxLength(100)] string permission)
         {
             this.Permission = permission;
             return this;

@@ -195,9 +195,8 @@ public class RefundOrders : Entity<Guid>, IMultiTenant, ISoftDelete
     /// <returns></returns>
     public RefundOrders SetRefund(int refund)
     {
-        // Refund is checked only for being positive; nothing here compares it with Total, so a
-        // refund of 500 against a total of 100 is accepted.
-        if (refund <= 0)
+        // Refund must be positive and no more than Total, which SetTotal sets first.
+        if (refund <= 0 || refund > Total)
         {
             throw new ParameterValueErrorException(nameof(refund));
         }

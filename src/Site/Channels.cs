@@ -130,7 +130,7 @@ namespace QuaviNia.XTime.Site.Site
         /// </summary>
         /// <param name="subTitle"></param>
         /// <returns></returns>
-        public Channels SetSubTitle([MaxLength(500)] string subTitle)
+        public Channels SetSubTitle([MaxLength(200)] string subTitle)
         {
             SubTitle = subTitle;
             return this;

@@ -261,10 +261,8 @@ namespace QuaviNia.XTime.Site.Site
         /// </summary>
         /// <param name="companyTel"></param>
         /// <returns></returns>
-        public Sites SetCompanyTel([MaxLength(500)] string companyTel)
+        public Sites SetCompanyTel([MaxLength(200)] string companyTel)
         {
-            // This parameter is marked 500 while the property is marked 200, and neither length is
-            // checked in the method.
             CompanyTel = companyTel;
             return this;
         }

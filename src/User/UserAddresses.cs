@@ -77,7 +77,7 @@ public class UserAddresses : FullAuditedAggregateRoot<Guid>, IMultiTenant
     /// <summary>
     /// Throws on null, empty or whitespace before the value is stored.
     /// </summary>
-    public UserAddresses SetUserName([MaxLength(500, ErrorMessage = "{0}长度不能超过{1}。"), Required(ErrorMessage = "{0}不能为空。")] string userName)
+    public UserAddresses SetUserName([MaxLength(200, ErrorMessage = "{0}长度不能超过{1}。"), Required(ErrorMessage = "{0}不能为空。")] string userName)
     {
         UserName = Check.NotNullOrWhiteSpace(userName, nameof(userName));
         return this;

@@ -29,6 +29,8 @@ public class AdvertSpacesTests(SiteFixture fixture) : SiteTestBase(fixture)
         await manager.CreateAsync(client.Id, "顶部", "Top", 1, 1, AdvertSpaceType.Image, AdvertStatus.Normal, 0);
 
         await Assert.ThrowsAsync<DataAlreadyExistsErrorException>(() => manager.CreateAsync(client.Id, "顶部", "top", 1, 1, AdvertSpaceType.Image, AdvertStatus.Normal, 0));
+        await manager.CreateAsync(client.Id, "侧边", "Side ", 1, 1, AdvertSpaceType.Image, AdvertStatus.Normal, 0);
+        await Assert.ThrowsAsync<DataAlreadyExistsErrorException>(() => manager.CreateAsync(client.Id, "侧边", "Side ", 1, 1, AdvertSpaceType.Image, AdvertStatus.Normal, 0));
         Assert.Equal(other.Id, (await manager.CreateAsync(other.Id, "顶部", "top", 1, 1, AdvertSpaceType.Image, AdvertStatus.Normal, 0)).ApplicationClientId);
         await Assert.ThrowsAsync<DataNotExistsErrorException>(() => manager.CreateAsync(Guid.NewGuid(), "顶部", "side", 1, 1, AdvertSpaceType.Image, AdvertStatus.Normal, 0));
         await Assert.ThrowsAsync<ParameterValueErrorException>(() => manager.CreateAsync(client.Id, "顶部", "side", 1, 1, (AdvertSpaceType)9, AdvertStatus.Normal, 0));

@@ -45,6 +45,8 @@ public class CategoriesTests(SiteFixture fixture) : SiteTestBase(fixture)
         Assert.Equal(2, stored.ContentQuantity);
         var toRoot = await Get<CategoriesManager>().UpdateAsync(moving.Id, "moving", "新标题", "", "", "", Guid.Empty, 3, "", "", "", "");
         Assert.Equal((null, 1), (toRoot.ParentId, toRoot.Layer));
+        await Assert.ThrowsAsync<ParameterValueErrorException>(() =>
+            Get<CategoriesManager>().UpdateAsync(root.Id, "root", "", "", "", "", child.Id, 0, "", "", "", ""));
     }
 
     [Fact]

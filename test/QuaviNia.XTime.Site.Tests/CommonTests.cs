@@ -73,6 +73,7 @@ public class LogisticsCompaniesTests(SiteFixture fixture) : SiteTestBase(fixture
         Assert.Equal(("顺丰速运", "sf", Status.Lock, 3), (stored.Name, stored.Code, stored.Status, stored.Sort));
         await Assert.ThrowsAsync<DataAlreadyExistsErrorException>(() => manager.UpdateAsync(company.Id, "顺丰", "yto", "", "", "", 3, Status.Lock));
         await Assert.ThrowsAsync<DataAlreadyExistsErrorException>(() => manager.CreateAsync("顺丰", "sf", "", "", "", 0, Status.Enable));
+        await Assert.ThrowsAsync<DataNotExistsErrorException>(() => manager.UpdateAsync(Guid.NewGuid(), "韵达", "yd", "", "", "", 0, Status.Enable));
         await Assert.ThrowsAsync<ParameterValueErrorException>(() => manager.CreateAsync("韵达", "yd", "", "", "", 0, (Status)9));
     }
 }

@@ -84,5 +84,21 @@ public class NavigationsTests(SiteFixture fixture) : SiteTestBase(fixture)
         Assert.Equal(4, stored[grandchild.Id].Layer);
         await Get<NavigationsManager>().UpdateParentIdAsync(moving, null);
         Assert.Equal(3, (await Fresh<INavigationsRepository>().GetAsync(grandchild.Id)).Layer);
+        await Assert.ThrowsAsync<ParameterValueErrorException>(() => Get<NavigationsManager>().UpdateParentIdAsync(moving, grandchild.Id));
+    }
+
+    [Fact]
+    public async Task UpdateAsync_to_another_parent_shifts_the_descendants()
+    {
+        AsNewTenant();
+        var client = await CreateClientAsync();
+        var top = await CreateAsync(client.Id, "top");
+        var moving = await CreateAsync(client.Id, "moving");
+        var child = await CreateAsync(client.Id, "child", moving.Id);
+
+        await Get<NavigationsManager>().UpdateAsync(moving, "moving", "moving", "", "", "", "", "", top.Id,
+            TargetType.Favorite, PageType.Group, true, false, false, "", "", "", "", 0);
+
+        Assert.Equal(3, (await Fresh<INavigationsRepository>().GetAsync(child.Id)).Layer);
     }
 }

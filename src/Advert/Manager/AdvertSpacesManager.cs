@@ -96,8 +96,8 @@ public class AdvertSpacesManager : DomainService
         }
         advertSpaces.ApplicationClientId = applicationClient.Id;
         advertSpaces.ApplicationId = applicationClient.ApplicationId;
-        // Comparison lowercases both sides and trims only the input, so "Top" and "top" collide;
-        // the stored code keeps its original casing and spaces.
+        // Comparison lowercases both sides and trims the input, so "Top" and "top" collide;
+        // the stored code keeps its original casing, trimmed.
         AdvertSpaces advertSpace = await _advertSpacesRepository.FirstOrDefaultAsync(x =>
         x.ApplicationClientId == applicationClientId && x.Code.ToLower() == code.ToLower().Trim());
         if (advertSpace != null)
@@ -108,6 +108,6 @@ public class AdvertSpacesManager : DomainService
                 throw new DataAlreadyExistsErrorException("advertSpace");
             }
         }
-        advertSpaces.Code = code;
+        advertSpaces.Code = code.Trim();
     }
 }

@@ -132,8 +132,8 @@ namespace QuaviNia.XTime.Site.Application.Manager
         /// <summary>
         /// Code uniqueness rule. If the entity has no Code yet, any match fails. Otherwise a match
         /// fails only when it belongs to another entity, so re-saving an entity with its own code
-        /// passes. The lookup uses the trimmed code, but the untrimmed value is stored, so " abc"
-        /// is checked as "abc" but saved with its leading space.
+        /// passes. The lookup uses the trimmed code, and the trimmed value is stored, so " abc"
+        /// is checked and saved as "abc".
         /// </summary>
         public async Task SetCode([Required(ErrorMessage = "{0}不能为空。")] ApplicationClients applicationClients,
                                        [Required(ErrorMessage = "{0}不能为空。")]
@@ -158,7 +158,7 @@ namespace QuaviNia.XTime.Site.Application.Manager
                 }
             }
 
-            applicationClients.Code = code;
+            applicationClients.Code = code.Trim();
         }
 
         /// <summary>

@@ -135,7 +135,7 @@ namespace QuaviNia.XTime.Site.Application.Manager
                 }
             }
 
-            application.Code = code;
+            application.Code = code.Trim();
         }
 
         private async Task SetSiteId([Required(ErrorMessage = "{0}不能为空。")] Application.Applications application,

@@ -139,9 +139,9 @@ public class NavigationsManager : DomainService
         navigation.SetHighlight(highlight);
 
         // Parent is set after SetPageType, so a root-level entry asked to be BlackBorderPage ends
-        // up WhiteBorderPage. Layers of descendants are not adjusted here, only in
-        // UpdateParentIdAsync.
-        await SetParentId(navigation, parentId).ConfigureAwait(false);
+        // up WhiteBorderPage. UpdateParentIdAsync saves the entry and shifts its descendants'
+        // Layers with it.
+        navigation = await UpdateParentIdAsync(navigation, parentId).ConfigureAwait(false);
         return navigation;
     }
 
@@ -178,8 +178,8 @@ public class NavigationsManager : DomainService
         pIds.Add(navigation.Id);
         List<Navigations> sons;
         // Breadth-first walk, one query per level: each round loads the children of the previous
-        // round's ids and stops when a level is empty. A cycle in ParentId links would keep this
-        // loop running.
+        // round's ids and stops when a level is empty. SetParentId refuses a move under the entry
+        // itself or a descendant, so no cycle keeps this loop running.
         while (isExists)
         {
             sons = await _navigationsRepository.GetListAsync(x => pIds.Contains(x.ParentId)).ConfigureAwait(false);
@@ -206,7 +206,7 @@ public class NavigationsManager : DomainService
     }
 
     /// <summary>
-    /// Trims the code only for the lookup but stores it as passed. An entry with an empty Code
+    /// Trims the code for the lookup and stores it trimmed. An entry with an empty Code
     /// counts as new, so any match is a duplicate; otherwise a match is allowed only when it is the
     /// same entry.
     /// </summary>
@@ -235,7 +235,7 @@ public class NavigationsManager : DomainService
                 throw new DataAlreadyExistsErrorException("code");
             }
         }
-        navigations.Code = code;
+        navigations.Code = code.Trim();
     }
 
     /// <summary>
@@ -291,6 +291,16 @@ public class NavigationsManager : DomainService
         }
         else
         {
+            // Walks up from the new parent: meeting the entry itself means a move under its own
+            // subtree.
+            for (Guid? ancestorId = parent.Id; ancestorId != null;
+                 ancestorId = (await _navigationsRepository.FirstOrDefaultAsync(x => x.Id == ancestorId).ConfigureAwait(false))?.ParentId)
+            {
+                if (ancestorId == navigations.Id)
+                {
+                    throw new ParameterValueErrorException("parentId");
+                }
+            }
             navigations.ParentId = parent.Id;
             navigations.Layer = parent.Layer + 1;
         }

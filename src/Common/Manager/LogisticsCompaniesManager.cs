@@ -64,9 +64,11 @@ namespace QuaviNia.XTime.Site.Common.Manager
         /// <returns></returns>
         public async Task<LogisticsCompanies> UpdateAsync(Guid id, string name, string code, string iCO, string logo, string synopsis, int sort, QuaviNia.XTime.Enum.Status status)
         {
-            // No null check follows; an unknown id yields null and the next call fails on it
-            // rather than with a not-found error.
             LogisticsCompanies model = await _logisticsCompaniesRepository.FirstOrDefaultAsync(x => x.Id == id).ConfigureAwait(false);
+            if (model == null)
+            {
+                throw new Exceptions.DataNotExistsErrorException(nameof(id));
+            }
 
             await SetCode(model, code).ConfigureAwait(false);
 
@@ -87,8 +89,8 @@ namespace QuaviNia.XTime.Site.Common.Manager
         /// <returns></returns>
         public async Task SetCode([Required(ErrorMessage = "{0}不能为空。")] LogisticsCompanies logisticsCompanies, [Required(ErrorMessage = "{0}不能为空。"), MaxLength(50, ErrorMessage = "{0}长度不能超过{1}。"), MinLength(3, ErrorMessage = "{0}长度不能小于{1}。")] string code)
         {
-            // The lookup uses the trimmed code but the stored value is the untrimmed one, so " abc
-            // " matches "abc" in the check yet is saved with its spaces.
+            // The lookup uses the trimmed code and the trimmed code is stored, so " abc " matches
+            // "abc" in the check and is saved as "abc".
             LogisticsCompanies model = await _logisticsCompaniesRepository.FirstOrDefaultAsync(x => x.Code == code.Trim()).ConfigureAwait(false);
             // An empty current code means a new entity: any match at all is a duplicate.
             if (string.IsNullOrEmpty(logisticsCompanies.Code))
@@ -109,7 +111,7 @@ namespace QuaviNia.XTime.Site.Common.Manager
             }
             // Assigned only after both checks pass, so a rejected code leaves the entity
             // unchanged.
-            logisticsCompanies.Code = code;
+            logisticsCompanies.Code = code.Trim();
         }
         #endregion
     }

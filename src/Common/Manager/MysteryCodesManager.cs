@@ -49,8 +49,8 @@ namespace QuaviNia.XTime.Site.Common.Manager
         /// <returns></returns>
         public async Task SetCode([Required(ErrorMessage = "{0}不能为空。")] MysteryCodes mysteryCodes, [Required(ErrorMessage = "{0}不能为空。"), MaxLength(50, ErrorMessage = "{0}长度不能超过{1}。"), MinLength(3, ErrorMessage = "{0}长度不能小于{1}。")] string code)
         {
-            // Matches on the trimmed code while storing the input as given; the length limits
-            // apply to the untrimmed text.
+            // Matches on and stores the trimmed code; the length limits apply to the untrimmed
+            // text.
             MysteryCodes model = await _mysteryCodesRepository.FirstOrDefaultAsync(x => x.Code == code.Trim()).ConfigureAwait(false);
             if (string.IsNullOrEmpty(mysteryCodes.Code))
             {
@@ -68,7 +68,7 @@ namespace QuaviNia.XTime.Site.Common.Manager
                     throw new DataAlreadyExistsErrorException(nameof(code));
                 }
             }
-            mysteryCodes.Code = code;
+            mysteryCodes.Code = code.Trim();
         }
         #endregion
     }

@@ -99,7 +99,7 @@ namespace QuaviNia.XTime.Site.Common.Manager
                     throw new DataAlreadyExistsErrorException(nameof(code));
                 }
             }
-            tags.Code = code;
+            tags.Code = code.Trim();
         }
         /// <summary>
         /// 设置名称
@@ -127,7 +127,7 @@ namespace QuaviNia.XTime.Site.Common.Manager
             {
                 throw new DataAlreadyExistsErrorException(nameof(tags));
             }
-            tags.Name = name;
+            tags.Name = name.Trim();
             tags.Type = type;
         }
 

@@ -133,7 +133,7 @@ namespace QuaviNia.XTime.Site.Common.Manager
                     throw new DataAlreadyExistsErrorException(nameof(code));
                 }
             }
-            thirdPartyAppConfigs.Code = code;
+            thirdPartyAppConfigs.Code = code.Trim();
         }
         #endregion
     }

@@ -108,7 +108,7 @@ public class FileServersManager(IFileServersRepository fileServersRepository)
 
     public async Task SetCode([Required(ErrorMessage = "{0}不能为空。")] FileServers tenantFileServers, [Required(ErrorMessage = "{0}不能为空。")][MaxLength(50, ErrorMessage = "{0}长度不能超过{1}。")][MinLength(3, ErrorMessage = "{0}长度不能小于{1}。")] string code)
     {
-        // The lookup uses the trimmed code, but the untrimmed code is what gets stored.
+        // The lookup uses the trimmed code, and the trimmed code is what gets stored.
         var model = await _fileServersRepository.FirstOrDefaultAsync(x => x.Code == code.Trim()).ConfigureAwait(false);
 
         // An empty Code means a new record, so any match is a conflict. An existing record may
@@ -128,7 +128,7 @@ public class FileServersManager(IFileServersRepository fileServersRepository)
             }
         }
 
-        tenantFileServers.Code = code;
+        tenantFileServers.Code = code.Trim();
     }
 
     public async Task SetIsDefault([Required(ErrorMessage = "{0}不能为空。")] FileServers tenantFileServers, [Required(ErrorMessage = "{0}不能为空。")] bool isDefault)

@@ -129,9 +129,8 @@ namespace QuaviNia.XTime.Site.Site.Manager
             [MinLength(3, ErrorMessage = "{0}长度不能小于{1}。")] string code)
         {
 
-            // Compares the stored Code with the trimmed input, but the untrimmed value is what
-            // gets assigned below. For example, "abc " matches an existing "abc" and is stored as
-            // "abc ".
+            // Compares the stored Code with the trimmed input, and the trimmed value is what gets
+            // assigned below. For example, "abc " matches an existing "abc" and is stored as "abc".
             Brands? model = await _brandsRepository.FirstOrDefaultAsync(x => x.Code == code.Trim()).ConfigureAwait(false);
 
             /*
@@ -165,7 +164,7 @@ namespace QuaviNia.XTime.Site.Site.Manager
 
             // A null code throws when Trim is called above; the attribute limits on the parameters
             // are not enforced here.
-            brand.Code = code;
+            brand.Code = code.Trim();
         }
 
         /// <summary>

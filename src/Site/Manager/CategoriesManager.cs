@@ -139,7 +139,7 @@ public class CategoriesManager : DomainService
         [NotNull, Required(ErrorMessage = "{0}不能为空。")] Categories categories,
         [NotNull, Required(ErrorMessage = "{0}不能为空。")][MaxLength(50, ErrorMessage = "{0}长度不能超过{1}。")][MinLength(3, ErrorMessage = "{0}长度不能小于{1}。")] string code)
     {
-        // The lookup compares the trimmed code, but the untrimmed value is what gets stored below.
+        // The lookup compares the trimmed code, and the trimmed value is what gets stored below.
         var model = await _categoriesRepository.FirstOrDefaultAsync(x => x.Code == code.Trim()).ConfigureAwait(false);
         // An entity without a code yet is being created, so any match is a clash; one with a code
         // may keep its own code, so only a match on another Id is a clash.
@@ -158,7 +158,7 @@ public class CategoriesManager : DomainService
             }
         }
 
-        categories.Code = code;
+        categories.Code = code.Trim();
     }
 
     /// <summary>
@@ -208,6 +208,17 @@ public class CategoriesManager : DomainService
         if (parentCategory == null)
         {
             throw new DataNotExistsErrorException(nameof(parentCategory));
+        }
+
+        // Walks up from the new parent: meeting the category itself means a move under its own
+        // subtree.
+        for (Guid? ancestorId = parentCategory.Id; ancestorId != null && ancestorId != Guid.Empty;
+             ancestorId = (await _categoriesRepository.FirstOrDefaultAsync(x => x.Id == ancestorId).ConfigureAwait(false))?.ParentId)
+        {
+            if (ancestorId == categories.Id)
+            {
+                throw new ParameterValueErrorException(nameof(parentId));
+            }
         }
 
         categories.ParentId = parentCategory.Id;

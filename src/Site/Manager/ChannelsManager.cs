@@ -119,8 +119,8 @@ public class ChannelsManager : DomainService
             }
         }
 
-        // Stores the code as given, untrimmed, although the check used the trimmed value.
-        channels.Code = code;
+        // Stores the trimmed code, the value the check used.
+        channels.Code = code.Trim();
     }
 
     /// <summary>
@@ -171,9 +171,8 @@ public class ChannelsManager : DomainService
         // The feature is looked up by the module's own code, so each module needs a feature of the
         // same name.
         featureSet = await _featureChecker.GetOrNullAsync(module.Code).ConfigureAwait(false);
-        // bool.Parse throws on a null or non-boolean value, so a missing feature fails with a
-        // format error rather than this exception.
-        if (!bool.Parse(featureSet))
+        // A null or non-boolean value counts as not enabled.
+        if (!bool.TryParse(featureSet, out bool enabled) || !enabled)
         {
             throw new ParameterValueErrorException(nameof(featureSet));
         }

@@ -148,8 +148,8 @@ namespace QuaviNia.XTime.Site.Site.Manager
 		/// <returns></returns>
 		public async Task SetCode([Required(ErrorMessage = "{0}不能为空。")] Sites site, [Required(ErrorMessage = "{0}不能为空。"), MaxLength(50, ErrorMessage = "{0}长度不能超过{1}。"), MinLength(3, ErrorMessage = "{0}长度不能小于{1}。")] string code)
 		{
-            // The lookup matches on the trimmed code, but the code is stored as passed, and a null
-            // code throws on Trim.
+            // The lookup matches on the trimmed code, which is also what is stored; a null code
+            // throws on Trim.
             var model = await _sitesRepository.FirstOrDefaultAsync(x => x.Code == code.Trim()).ConfigureAwait(false);
 			// An empty Code marks a site not yet given a code, so any record with this code
 			// conflicts.
@@ -169,7 +169,7 @@ namespace QuaviNia.XTime.Site.Site.Manager
 					throw new DataAlreadyExistsErrorException("code");
 				}
 			}
-			site.Code = code;
+			site.Code = code.Trim();
 		}
 
     }

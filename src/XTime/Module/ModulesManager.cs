@@ -22,7 +22,7 @@ public class ModulesManager(IModulesRepository modulesRepository) : DomainServic
             throw new DataAlreadyExistsErrorException(nameof(code));
         }
 
-        var module = new Modules(GuidGenerator.Create(), name, code, title, description, email, userName, phoneNumber,
+        var module = new Modules(GuidGenerator.Create(), name, code.Trim(), title, description, email, userName, phoneNumber,
             icon, jsonModuleConfig, bannerImage, status, type, priority);
         return await _modulesRepository.InsertAsync(module, true).ConfigureAwait(false);
     }
