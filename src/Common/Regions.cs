@@ -38,7 +38,7 @@ public class Regions : Entity<int>, ISoftDelete
     /// <summary>
     /// 排序
     /// </summary>
-    public int Sort { get; set; } = default!;
+    public int Sort { get; set; }
 
     /// <summary>
     /// 是否删除

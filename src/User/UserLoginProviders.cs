@@ -106,8 +106,7 @@ public class UserLoginProviders : Entity<Guid>, IMultiTenant
     /// </summary>
     public UserLoginProviders SetStatus(LoginProviderStatus status)
     {
-        bool flag = !System.Enum.IsDefined(typeof(LoginProviderStatus), status);
-        if (flag)
+        if (!System.Enum.IsDefined(typeof(LoginProviderStatus), status))
         {
             throw new ParameterValueErrorException("status");
         }

@@ -61,18 +61,18 @@ public class UserPointsAccounts : FullAuditedAggregateRoot, IMultiTenant
     /// The range limit lies far above int.MaxValue, so only the lower bound of zero matters where
     /// validation runs.
     /// </summary>
-    public UserPointsAccounts SetTotalPoints([Range(0d, 7.922816251426434e+28, ErrorMessage = "{0}范围需要在{1}和{2}之间。")] int totalPoints)
+    public UserPointsAccounts SetTotalPoints([Range(0d, (double)decimal.MaxValue, ErrorMessage = "{0}范围需要在{1}和{2}之间。")] int totalPoints)
     {
         TotalPoints = totalPoints;
         return this;
     }
 
-    public UserPointsAccounts SetNormalPoints([Range(0d, 7.922816251426434e+28, ErrorMessage = "{0}范围需要在{1}和{2}之间。")] int normalPoints)
+    public UserPointsAccounts SetNormalPoints([Range(0d, (double)decimal.MaxValue, ErrorMessage = "{0}范围需要在{1}和{2}之间。")] int normalPoints)
     {
         NormalPoints = normalPoints;
         return this;
     }
-    public UserPointsAccounts SetExchangeMoneyPoints([Range(0d, 7.922816251426434e+28, ErrorMessage = "{0}范围需要在{1}和{2}之间。")] int exchangeMoneyPoints)
+    public UserPointsAccounts SetExchangeMoneyPoints([Range(0d, (double)decimal.MaxValue, ErrorMessage = "{0}范围需要在{1}和{2}之间。")] int exchangeMoneyPoints)
     {
         ExchangeMoneyPoints = exchangeMoneyPoints;
         return this;

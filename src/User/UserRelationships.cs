@@ -64,8 +64,7 @@ public class UserRelationships : Entity<Guid>, IMultiTenant
 
     public UserRelationships SetStatus(UserRelationshipStatus status)
     {
-        bool flag = !System.Enum.IsDefined(typeof(UserRelationshipStatus), status);
-        if (flag)
+        if (!System.Enum.IsDefined(typeof(UserRelationshipStatus), status))
         {
             throw new ParameterTypeErrorException("status");
         }

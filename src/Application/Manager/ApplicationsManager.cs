@@ -111,7 +111,7 @@ namespace QuaviNia.XTime.Site.Application.Manager
 
         /// <summary>
         /// Same rule as ApplicationClientsManager.SetCode: an empty current Code means create, and
-        /// the trimmed value is compared while the raw value is stored.
+        /// the trimmed value is both compared and stored.
         /// </summary>
         public async Task SetCode([Required(ErrorMessage = "{0}不能为空。")] Application.Applications application,
                                        [Required(ErrorMessage = "{0}不能为空。")]
@@ -163,12 +163,11 @@ namespace QuaviNia.XTime.Site.Application.Manager
 
             if (!siteId.HasValue)
             {
-                application.SiteId = (Guid?)null;
+                application.SiteId = null;
             }
             else
             {
-                // Guid.Parse(siteId.ToString()) yields the same value as siteId.Value.
-                var site = await _sitesRepository.GetAsync(Guid.Parse(siteId.ToString())).ConfigureAwait(false);
+                var site = await _sitesRepository.GetAsync(siteId.Value).ConfigureAwait(false);
                 if (site == null)
                 {
                     throw new DataNotExistsErrorException(nameof(site));

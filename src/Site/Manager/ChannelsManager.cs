@@ -167,10 +167,9 @@ public class ChannelsManager : DomainService
             throw new DataNotExistsErrorException(nameof(moduleCode));
         }
 
-        string featureSet = string.Empty;
         // The feature is looked up by the module's own code, so each module needs a feature of the
         // same name.
-        featureSet = await _featureChecker.GetOrNullAsync(module.Code).ConfigureAwait(false);
+        var featureSet = await _featureChecker.GetOrNullAsync(module.Code).ConfigureAwait(false);
         // A null or non-boolean value counts as not enabled.
         if (!bool.TryParse(featureSet, out bool enabled) || !enabled)
         {
