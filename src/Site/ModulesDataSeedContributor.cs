@@ -71,8 +71,8 @@ namespace QuaviNia.XTime.Site.Site
             // Any BackManagement-type application counts as the back office. If several exist,
             // whichever the repository returns first is used, and its client's Id is attached to
             // every menu entry below.
-            var _applications = await this._applicationsRepository.GetListAsync(x => x.Type == ApplicationType.BackManagement).ConfigureAwait(false);
-            systemApplication = _applications.FirstOrDefault();
+            var applications = await this._applicationsRepository.GetListAsync(x => x.Type == ApplicationType.BackManagement).ConfigureAwait(false);
+            systemApplication = applications.FirstOrDefault();
             // Created only when no BackManagement-type application exists. Once any exists, these names
             // and flags are never reapplied.
             if (systemApplication == null)

@@ -106,14 +106,14 @@ public class FileServersManager(IFileServersRepository fileServersRepository)
     }
 
 
-    public async Task SetCode([Required(ErrorMessage = "{0}不能为空。")] FileServers tenantFileServers, [Required(ErrorMessage = "{0}不能为空。")][MaxLength(50, ErrorMessage = "{0}长度不能超过{1}。")][MinLength(3, ErrorMessage = "{0}长度不能小于{1}。")] string code)
+    public async Task SetCode([Required(ErrorMessage = "{0}不能为空。")] FileServers fileServers, [Required(ErrorMessage = "{0}不能为空。")][MaxLength(50, ErrorMessage = "{0}长度不能超过{1}。")][MinLength(3, ErrorMessage = "{0}长度不能小于{1}。")] string code)
     {
         // The lookup uses the trimmed code, and the trimmed code is what gets stored.
         var model = await _fileServersRepository.FirstOrDefaultAsync(x => x.Code == code.Trim()).ConfigureAwait(false);
 
         // An empty Code means a new record, so any match is a conflict. An existing record may
         // keep its own code.
-        if (string.IsNullOrEmpty(tenantFileServers.Code))
+        if (string.IsNullOrEmpty(fileServers.Code))
         {
             if (model is not null)
             {
@@ -122,21 +122,21 @@ public class FileServersManager(IFileServersRepository fileServersRepository)
         }
         else
         {
-            if (model is not null && model.Id != tenantFileServers.Id)
+            if (model is not null && model.Id != fileServers.Id)
             {
                 throw new DataAlreadyExistsErrorException(nameof(code));
             }
         }
 
-        tenantFileServers.Code = code.Trim();
+        fileServers.Code = code.Trim();
     }
 
-    public async Task SetIsDefault([Required(ErrorMessage = "{0}不能为空。")] FileServers tenantFileServers, [Required(ErrorMessage = "{0}不能为空。")] bool isDefault)
+    public async Task SetIsDefault([Required(ErrorMessage = "{0}不能为空。")] FileServers fileServers, [Required(ErrorMessage = "{0}不能为空。")] bool isDefault)
     {
         // Clearing the flag needs no query; other servers are left as they are.
         if (!isDefault)
         {
-            tenantFileServers.IsDefault = isDefault;
+            fileServers.IsDefault = isDefault;
             return;
         }
         // Loads every server visible to the repository and clears its flag before setting this
@@ -149,6 +149,6 @@ public class FileServersManager(IFileServersRepository fileServersRepository)
             await _fileServersRepository.UpdateManyAsync(allFileServers).ConfigureAwait(false);
         }
 
-        tenantFileServers.IsDefault = isDefault;
+        fileServers.IsDefault = isDefault;
     }
 }

@@ -256,19 +256,19 @@ public class CategoriesManager : DomainService
         // Loads every category into memory and walks the tree there, so cost grows with the whole
         // table, not just one branch.
         List<Categories> categories = await _categoriesRepository.GetListAsync(false).ConfigureAwait(false);
-        var cagegory = categories.FirstOrDefault(s => s.Id == categoryId);
+        var category = categories.FirstOrDefault(s => s.Id == categoryId);
         // An unknown id yields an empty list rather than an exception.
-        if (cagegory == null)
+        if (category == null)
         {
             return new List<Categories>();
         }
 
         List<Categories> relationship = new List<Categories>();
-        List<Categories> categoriesListParent = GetCategoriesParentRelationship(categories, cagegory, relationship);
-        List<Categories> categoriesListSon = GetCategoriesSonRelationship(categories, cagegory, relationship);
+        GetCategoriesParentRelationship(categories, category, relationship);
+        GetCategoriesSonRelationship(categories, category, relationship);
         // The result holds ancestors, descendants and the category itself, sorted by Layer so the
         // root comes first.
-        relationship.Add(cagegory);
+        relationship.Add(category);
         return relationship.OrderBy(s => s.Layer).ToList();
     }
 
@@ -283,15 +283,15 @@ public class CategoriesManager : DomainService
             return relationship;
         }
 
-        var reason = categories.FirstOrDefault(s => s.Id == category.ParentId);
+        var parent = categories.FirstOrDefault(s => s.Id == category.ParentId);
         // A parent id that is missing from the loaded list ends the walk silently.
-        if (reason == null)
+        if (parent == null)
         {
             return relationship;
         }
 
-        relationship.Add(reason);
-        return GetCategoriesParentRelationship(categories, reason, relationship);
+        relationship.Add(parent);
+        return GetCategoriesParentRelationship(categories, parent, relationship);
     }
 
     /// <summary>
@@ -301,14 +301,14 @@ public class CategoriesManager : DomainService
     {
         // Depth-first: each child's own descendants are appended after the whole sibling group is
         // added.
-        var reason = categories.Where(s => s.ParentId == category.Id).ToList();
-        if (reason.IsNullOrEmpty())
+        var children = categories.Where(s => s.ParentId == category.Id).ToList();
+        if (children.IsNullOrEmpty())
         {
             return relationship;
         }
 
-        relationship.AddRange(reason);
-        foreach (var item in reason)
+        relationship.AddRange(children);
+        foreach (var item in children)
         {
             GetCategoriesSonRelationship(categories, item, relationship);
         }
